@@ -22,6 +22,17 @@ public class playerBehaviour : MonoBehaviour {
 		float inputMove = Input.GetAxis("Horizontal");
 		transform.Translate(new Vector3(inputMove, 0, 0) * Time.deltaTime * gamevars.playerMoveSpeedCurrent);
 		
+		Vector3 dir = Vector3.zero;
+		
+		dir.x = Input.acceleration.x;
+		
+		if (dir.sqrMagnitude > 1){
+			dir.Normalize();
+		}
+		
+		dir *= Time.deltaTime;
+		transform.Translate (dir * playerSpeedLocal);
+		
 		// collision boundary - left
 		if(transform.position.x < -5){
 			float	newPosX	= -5.0f;
@@ -40,17 +51,6 @@ public class playerBehaviour : MonoBehaviour {
 			transform.position	= currentPos;
 		}
 		
-		
-		Vector3 dir = Vector3.zero;
-		
-		dir.x = Input.acceleration.x;
-		
-		if (dir.sqrMagnitude > 1){
-			dir.Normalize();
-		}
-		
-		dir *= Time.deltaTime;
-		transform.Translate (dir * playerSpeedLocal);
 		
 		playerLifeTimer -= Time.deltaTime * gamevars.gameSpeed;
 		transform.localScale = new Vector3(1, 1 * (playerLifeTimer / gamevars.playerLifeTimerMax) * 2, 1);
