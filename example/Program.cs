@@ -142,6 +142,7 @@ public static class Game
 			if(live.tag == "target" || live.tag == "obstacle"){
 				if(live.transform.position.x > -20) shown.Add(live.tag + " at " + At(live));
 			}
+			if(live.name.StartsWith("panel-")) shown.Add($"{live.name} at {live.transform.position.x:0.00},{live.transform.position.y:0.00}");
 			if(live.name == "explosion" || live.name == "shockwave" || live.name == "burst") shown.Add($"{live.name} at {At(live)} size {live.transform.localScale.x:0.0} alpha {renderer.material.color.a:0.0}");
 			if(live.name == "streak" && visible) shown.Add("streak");
 			if(live.GetComponent<Camera>() is Camera view) shown.Add($"background {view.backgroundColor.r:0.00},{view.backgroundColor.g:0.00},{view.backgroundColor.b:0.00}");

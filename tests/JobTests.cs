@@ -40,7 +40,7 @@ public class JobTests
 	}
 	static void Steer(float x){
 		float distance = x - Droplet.transform.position.x;
-		Game.Command((distance < 0 ? "left " : "right ") + Math.Abs(distance) / 10);
+		Game.Command(FormattableString.Invariant($"{(distance < 0 ? "left" : "right")} {Math.Abs(distance) / 10}"));
 	}
 	static void CatchNextTarget(){
 		GameObject target = WaitFor(NextTarget);
