@@ -139,9 +139,7 @@ public static class Game
 			bool visible = renderer != null && renderer.enabled && renderer.material.color.a > 0;
 			if(live.GetComponent<TextMesh>() is TextMesh text && visible) shown.Add($"text \"{text.text}\" turned {live.transform.rotation.eulerAngles.z:0} size {live.transform.localScale.x:0.00}");
 			if(live.tag == "Player") shown.Add($"droplet at {At(live)} height {live.transform.localScale.y:0.00} colour {renderer.material.color.r:0.00}");
-			if(live.tag == "target" || live.tag == "obstacle"){
-				if(live.transform.position.x > -20) shown.Add(live.tag + " at " + At(live));
-			}
+			if((live.tag == "target" || live.tag == "obstacle") && live.transform.position.x > -20) shown.Add(live.tag + " at " + At(live));
 			if(live.name.StartsWith("panel-")) shown.Add($"{live.name} at {live.transform.position.x:0.00},{live.transform.position.y:0.00}");
 			if(live.name == "explosion" || live.name == "shockwave" || live.name == "burst") shown.Add($"{live.name} at {At(live)} size {live.transform.localScale.x:0.0} alpha {renderer.material.color.a:0.0}");
 			if(live.name == "streak" && visible) shown.Add("streak");

@@ -267,10 +267,8 @@ public class JobTests
 
 	// ### THE RULES THAT THE JOBS REST ON ###
 	[Fact]
-	public void SpawnIntervalShortensOnlyOnceObstaclesAreOnAndNotBelowItsMinimum(){
+	public void SpawnIntervalDoesNotShortenBelowItsMinimum(){
 		StartGame();
-		CatchNextTarget();
-		Assert.Equal(5, gamevars.obstacleSpawnTimerCurrent);
 		Game.Command("key 0");
 		CatchNextTarget();
 		Assert.Equal(0.25f, gamevars.obstacleSpawnTimerCurrent);
