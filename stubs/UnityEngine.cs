@@ -52,9 +52,9 @@ namespace UnityEngine
 		static List<MonoBehaviour> Scripts(){
 			return objects.SelectMany(live => live.components.OfType<MonoBehaviour>()).ToList();
 		}
-		internal static void Send(Component receiver, string message, params object[] arguments){
+		internal static void Send(Component receiver, string message, object value = null){
 			MethodInfo method = receiver.GetType().GetMethod(message, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
-			method?.Invoke(receiver, arguments);
+			method?.Invoke(receiver, value == null ? null : new[] { value });
 		}
 		// OnCollisionEnter2D to both objects of each pair of boxes that begin to touch in this frame, the later one first
 		static void Contacts(){
@@ -65,8 +65,8 @@ namespace UnityEngine
 					if(!Touch(bodies[i].transform, bodies[j].transform)) continue;
 					now.Add((bodies[i], bodies[j]));
 					if(touching.Contains((bodies[i], bodies[j]))) continue;
-					foreach(Component part in bodies[i].components.ToList()) Send(part, "OnCollisionEnter2D", new Collision2D { gameObject = bodies[j] });
-					foreach(Component part in bodies[j].components.ToList()) Send(part, "OnCollisionEnter2D", new Collision2D { gameObject = bodies[i] });
+					bodies[i].SendMessage("OnCollisionEnter2D", new Collision2D { gameObject = bodies[j] });
+					bodies[j].SendMessage("OnCollisionEnter2D", new Collision2D { gameObject = bodies[i] });
 				}
 			}
 			touching = now;
@@ -94,7 +94,7 @@ namespace UnityEngine
 				copy.components.Add(copied);
 			}
 			Engine.objects.Add(copy);
-			foreach(Component part in copy.components.ToList()) Engine.Send(part, "Awake");
+			copy.SendMessage("Awake");
 			return copy;
 		}
 		public static void Destroy(Object obj){
@@ -124,8 +124,8 @@ namespace UnityEngine
 			components.Add(part);
 			return part;
 		}
-		public void SendMessage(string methodName){
-			foreach(Component part in components) Engine.Send(part, methodName);
+		public void SendMessage(string methodName, object value = null){
+			foreach(Component part in components.ToList()) Engine.Send(part, methodName, value);
 		}
 		public static GameObject Find(string name){
 			return Engine.objects.Find(live => live.name == name);
