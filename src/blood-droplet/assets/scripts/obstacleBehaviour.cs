@@ -10,8 +10,7 @@ public class obstacleBehaviour : MonoBehaviour {
 		initialPosition = transform.position;
 	}
 	public void Update(){
-		bool	testbool	= true;
-		if(obstacleStateActive == testbool){
+		if(obstacleStateActive == true){
 		transform.Translate(new Vector3(0, -1, 0) * Time.deltaTime * gamevars.playerMoveSpeedCurrent * gamevars.gameSpeed);
 		}
 		
