@@ -29,7 +29,7 @@ public class targetBehaviour : MonoBehaviour
 
         if (createUniverse.playerIsAlive == true)
         {
-            if (!(transform.position.y >= GameObject.FindWithTag("Player").transform.position.y - 2))
+            if (transform.position.y < GameObject.FindWithTag("Player").transform.position.y - 2)
             {
                 if (!hasResetCombo)
                 {
@@ -39,7 +39,7 @@ public class targetBehaviour : MonoBehaviour
             }
         }
 
-        if (!(transform.position.y >= -12))
+        if (transform.position.y < -12)
         {
             targetStateActive = false;
             transform.position = initialPosition;
@@ -63,7 +63,7 @@ public class targetBehaviour : MonoBehaviour
 
             if (createUniverse.obstacleActivateCounter <= 0)
             {
-                if (!(gamevars.obstacleSpawnTimerCurrent <= gamevars.obstacleSpawnTimerMin))
+                if (gamevars.obstacleSpawnTimerCurrent > gamevars.obstacleSpawnTimerMin)
                 {
                     gamevars.obstacleSpawnTimerCurrent -= (gamevars.obstacleSpawnTimerMax - gamevars.obstacleSpawnTimerMin) / gamevars.numberOfTargetsToReachMaxDensity;
                 }
@@ -75,7 +75,7 @@ public class targetBehaviour : MonoBehaviour
 
             if (gamevars.currentCombo > 3)
             {
-                if (!(gamevars.plateMoveSpeedCurrent >= gamevars.plateMoveSpeedMax))
+                if (gamevars.plateMoveSpeedCurrent < gamevars.plateMoveSpeedMax)
                 {
                     gamevars.plateMoveSpeedCurrent += 10;
                 }
