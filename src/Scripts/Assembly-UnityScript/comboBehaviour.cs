@@ -1,5 +1,4 @@
 using System;
-using Boo.Lang.Runtime;
 using UnityEngine;
 
 [Serializable]
@@ -22,7 +21,7 @@ public class comboBehaviour : MonoBehaviour
 		{
 			scaleModifier = 1f;
 			transform.rotation = Quaternion.Euler(0f, 0f, UnityEngine.Random.Range(-25f, 25f));
-			((TextMesh)GetComponent(typeof(TextMesh))).text = RuntimeServices.op_Addition("x", gamevars.currentCombo);
+			((TextMesh)GetComponent(typeof(TextMesh))).text = "x" + gamevars.currentCombo;
 			comboUpdated = true;
 		}
 		if (gamevars.currentCombo <= 2)
