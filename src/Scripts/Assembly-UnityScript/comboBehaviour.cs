@@ -41,8 +41,4 @@ public class comboBehaviour : MonoBehaviour
 			transform.localScale = new Vector3(1f, 1f, 1f) * scaleModifier;
 		}
 	}
-
-	public virtual void Main()
-	{
-	}
 }
