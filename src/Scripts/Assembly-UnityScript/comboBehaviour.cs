@@ -34,9 +34,9 @@ public class comboBehaviour : MonoBehaviour
 		if (gamevars.currentCombo > 2)
 		{
 			Renderer shownRenderer = (Renderer)GetComponent(typeof(Renderer));
-			Color color2 = shownRenderer.material.color;
-			color2.a = 1f;
-			shownRenderer.material.color = color2;
+			Color color = shownRenderer.material.color;
+			color.a = 1f;
+			shownRenderer.material.color = color;
 			scaleModifier -= Time.deltaTime / 3f;
 			transform.localScale = new Vector3(1f, 1f, 1f) * scaleModifier;
 		}
