@@ -8,8 +8,8 @@ public class playerBehaviour : MonoBehaviour {
 		playerSpeedLocal		= 20.0f;
 		playerLifeTimer 		= gamevars.targetSpawnTimerCurrent * 2 + 0.5f + gamevars.pauseGameplayForTutorial;
 		
-		startColour = new UnityEngine.Color(1, 1, 1);
-		targetColour = new UnityEngine.Color(0, 0, 0);
+		startColour = new Color(1, 1, 1);
+		targetColour = new Color(0, 0, 0);
 		
 		trailObject = (GameObject)Instantiate(trailPrefab, transform.position, Quaternion.identity);
 		trailObject.transform.parent = gameObject.transform;
